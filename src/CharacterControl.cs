@@ -158,6 +158,8 @@ public class CharacterControl : MonoBehaviour
 			}
 		}
 		
+		TouchControls();
+		
 		if(hMove != 0)
 		{
 			MoveDir(hMove);

@@ -146,6 +146,14 @@ public class platformControl : MonoBehaviour {
 		floor.transform.localScale = scale;
     }
 	
+	/// <summary>
+	/// Hides the tutorial text, so from then on the signs are only heard.
+	/// </summary>
+	public void TutoText()
+	{
+		GameObject.Find("tutoText").GetComponent<GUIText>().enabled = false;
+	}
+	
 	public bool UpOrDown(Transform p)
 	{
 		bool upOrDown;
