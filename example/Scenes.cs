@@ -10,8 +10,9 @@ public static class Scenes
 
 	public static void Build(string name)
 	{
-		Make("camera", null, 0, 0).tag = "MainCamera";
-		Camera camera = GameObject.Find("camera").AddComponent<Camera>();
+		GameObject view = Make("camera", null, 0, 0);
+		view.tag = "MainCamera";
+		Camera camera = view.AddComponent<Camera>();
 		camera.pixelWidth = 1280;
 		camera.pixelHeight = 720;
 		camera.backgroundColor = new Color(0, 0, 0.1F);
@@ -100,25 +101,16 @@ public static class Scenes
 		for (int i = 1; i <= 5; i++)
 			Platform(i);
 
-		GameObject enemy = Box(Make("enemy", GameObject.Find("platform_3").transform, 0, 1, 1, 2), true).gameObject;
-		enemy.tag = "Enemy";
-		enemy.AddComponent<Rigidbody2D>().isKinematic = true;
-		enemy.GetComponent<Rigidbody2D>().gravityScale = 0;
-		Make("particleEnemy01", enemy.transform, 0, 0).AddComponent<ParticleSystem>();
-		enemyControl motion = enemy.AddComponent<enemyControl>();
+		enemyControl motion = Enemy("enemy", "Enemy", 3, "particleEnemy01", 0.25F);
 		motion.motionMode = true;
 		motion.motionUpDown = true;
-		motion.timeOn = 0.25F;
-		motion.timeOff = 0.25F;
+		Rigidbody2D push = motion.gameObject.AddComponent<Rigidbody2D>();
+		push.isKinematic = true;
+		push.gravityScale = 0;
 
-		GameObject boss = Box(Make("boss", GameObject.Find("platform_4").transform, 0, 1, 1, 2), true).gameObject;
-		boss.tag = "boss";
-		Make("particleBoss01", boss.transform, 0, 0).AddComponent<ParticleSystem>();
-		enemyControl hiding = boss.AddComponent<enemyControl>();
+		enemyControl hiding = Enemy("boss", "boss", 4, "particleBoss01", 1);
 		hiding.invisibleMode = true;
 		hiding.bossMode = true;
-		hiding.timeOn = 1;
-		hiding.timeOff = 1;
 
 		GameObject runner = Make("runner", null, -2, 1);
 		runner.tag = "Player";
@@ -189,6 +181,19 @@ public static class Scenes
 		sign.AddComponent<SoundCollider>().changeName = true;
 		sign.AddComponent<SidesOfPlatform>().platform = floor.transform;
 		return sign;
+	}
+
+	/// <summary>
+	/// An enemy standing on a platform, in the runner's way, with its particle child.
+	/// </summary>
+	static enemyControl Enemy(string name, string tag, int platform, string particles, float time)
+	{
+		GameObject enemy = Box(Make(name, GameObject.Find("platform_" + platform).transform, 0, 1, 1, 2), true).gameObject;
+		enemy.tag = tag;
+		Make(particles, enemy.transform, 0, 0).AddComponent<ParticleSystem>();
+		enemyControl control = enemy.AddComponent<enemyControl>();
+		control.timeOn = control.timeOff = time;
+		return control;
 	}
 
 	static GameObject Note(string name, GameObject music)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -73,19 +74,23 @@ public class JobTests : Play
 	{
 		string[] scale = { "Do", "Re", "Mi", "Fa", "Sol", "La", "Si", "Do2" };
 		Load("blindMenu");
-		int[] bursts = { 0 };
+		List<int> bursts = new List<int>();
 		float last = 0;
 
 		for (int frame = 0; frame < 2000; frame++, Engine.Frame())
-			foreach (string note in Said().Split('\n').Where(l => l.StartsWith("sound ")).Select(l => l.Substring(6).Trim()))
+			foreach (string note in Heard())
 			{
 				Assert.Contains(note, scale);
-				bursts = Time.time - last > 0.5F ? bursts.Append(1).ToArray() : bursts.SkipLast(1).Append(bursts.Last() + 1).ToArray();
+
+				if (Time.time - last > 0.5F)
+					bursts.Add(0);
+
+				bursts[bursts.Count - 1]++;
 				last = Time.time;
 			}
 
-		bursts = bursts.Skip(1).SkipLast(1).ToArray();
-		Assert.True(bursts.Length > 5);
+		bursts.RemoveAt(bursts.Count - 1);
+		Assert.True(bursts.Count > 5);
 		Assert.All(bursts, b => Assert.InRange(b, 1, 5));
 		Assert.All(bursts.Skip(1).Zip(bursts), pair => Assert.NotEqual(pair.First, pair.Second));
 	}

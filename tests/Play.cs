@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,14 @@ public abstract class Play : IDisposable
 		string said = output.ToString();
 		output.GetStringBuilder().Clear();
 		return said;
+	}
+
+	/// <summary>
+	/// The clips played since the last call.
+	/// </summary>
+	protected string[] Heard()
+	{
+		return Said().Split('\n').Where(l => l.StartsWith("sound ")).Select(l => l.Substring(6).Trim()).ToArray();
 	}
 
 	/// <summary>

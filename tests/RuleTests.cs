@@ -42,7 +42,7 @@ public class RuleTests : Play
 		int repeats = 0;
 
 		for (int frame = 0; frame < 1500; frame++, Engine.Frame())
-			foreach (string note in Said().Split('\n').Where(l => l.StartsWith("sound ")).Select(l => l.Substring(6).Trim()))
+			foreach (string note in Heard())
 			{
 				if (note == previous)
 				{

@@ -132,8 +132,7 @@ namespace UnityEngine
 		{
 			if (routine.owner.gameObject.live && routine.steps.MoveNext())
 			{
-				WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
-				routine.wake = now + (wait == null ? Time.deltaTime : wait.seconds);
+				routine.wake = now + ((WaitForSeconds)routine.steps.Current).seconds;
 				routines.Add(routine);
 			}
 		}
