@@ -396,6 +396,9 @@ public class CharacterControl : MonoBehaviour
 	/// </summary>
 	public virtual void ColorByPoints()
 	{
+		if(ChekScore(5, 15))
+			ParticlesColor(0.75F, 0.75F, 0);
+
 		if(ChekScore(15, 25))
 			ParticlesColor(0.5F, 0.75F, 0.5F);
 

@@ -9,10 +9,10 @@ public class UIcontrol : MonoBehaviour
 {    
 	public bool invisibleMode;	
 	
-	bool motionMode;
-	bool motionUpDown;
-    bool motionLeftRight;
-	float motionDir = 1;
+	public bool motionMode;
+	public bool motionUpDown;
+    public bool motionLeftRight;
+	public float motionDir = 1;
 	float motionInv;
 	public float timeOn; // time after the appers and moves
 	public float timeOff;  // time before return

@@ -139,7 +139,7 @@ public class platformControl : MonoBehaviour {
 		if (randSize >= 4)
 		{ size = Random.Range(3, randSize); }
 		else
-		{ size = Random.Range(3, 4); }	
+		{ size = Random.Range(3, 4F); }	
 		
 		Vector3 scale = floor.transform.localScale;
 		scale.x = size;
@@ -161,7 +161,7 @@ public class platformControl : MonoBehaviour {
 		// Random direction, but forced up at or below -2.5 and down above 15, keeping platforms in
 		// that band.
 		if (Random.value > 0.5)
-		{ if (p.localPosition.y >= -2.5f)
+		{ if (p.localPosition.y > -2.5f)
 			{ upOrDown = false; }// down position
 		else
 			{ upOrDown = true; }

@@ -44,7 +44,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void TheStartTextBlinksUntilTheRunStarts()
+	public void TheStartTextBlinksUntilTheRunStartsAndAPushedTextGoesUpThenBack()
 	{
 		Load("blindLvl_1", "wait 0.3");
 		Assert.True(Label("startText").enabled);
@@ -56,6 +56,18 @@ public class JobTests : Play
 		Program.Command("press Jump");
 		Program.Command("wait 2");
 		Assert.False(Label("startText").enabled);
+
+		GameObject pushed = new GameObject("pushedText");
+		pushed.AddComponent<GUIText>();
+		pushed.AddComponent<Rigidbody2D>().gravityScale = 0;
+		UIcontrol motion = pushed.AddComponent<UIcontrol>();
+		motion.motionMode = true;
+		motion.motionUpDown = true;
+		motion.timeOn = motion.timeOff = 0.25F;
+		Program.Command("wait 0.26");
+		Assert.InRange(pushed.transform.position.y, 0.9F, 1.1F);
+		Program.Command("wait 0.26");
+		Assert.InRange(pushed.transform.position.y, -0.1F, 0.1F);
 	}
 
 	[Fact]

@@ -133,7 +133,7 @@ public class RuleTests : Play
 	{
 		Color grey = new Color(0.55F, 0.55F, 0.55F, 1);
 
-		foreach ((int best, Color trail) in new[] { (14, grey), (15, new Color(0.5F, 0.75F, 0.5F, 1)), (25, new Color(1, 0, 1, 1)), (144, new Color(0.5F, 1, 1, 1)) })
+		foreach ((int best, Color trail) in new[] { (4, grey), (15, new Color(0.5F, 0.75F, 0.5F, 1)), (25, new Color(1, 0, 1, 1)), (144, new Color(0.5F, 1, 1, 1)) })
 		{
 			PlayerPrefs.SetInt("score", best);
 			Load("blindLvl_1", "wait 0.02");
@@ -155,12 +155,12 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void UpOrDownKeepsPlatformsBetweenMinus5And17Point5()
+	public void UpOrDownKeepsPlatformsBetweenMinus2Point5And17Point5()
 	{
 		Load("blindLvl_1", "wait 0.5");
 		platformControl platform = Find("platform_2").GetComponent<platformControl>();
 
-		foreach ((float y, bool[] picks) in new[] { (-2.6F, new[] { true }), (-2.5F, new[] { false, true }), (15, new[] { false, true }), (15.1F, new[] { false }) })
+		foreach ((float y, bool[] picks) in new[] { (-2.5F, new[] { true }), (-2.4F, new[] { false, true }), (15, new[] { false, true }), (15.1F, new[] { false }) })
 		{
 			platform.transform.localPosition = new Vector3(0, y, 0);
 			Assert.Equal(picks, Enumerable.Range(0, 40).Select(i => platform.UpOrDown(platform.transform)).Distinct().OrderBy(p => p));
@@ -173,12 +173,12 @@ public class RuleTests : Play
 		Load("blindLvl_1", "wait 0.5");
 		platformControl platform = Find("platform_2").GetComponent<platformControl>();
 
-		foreach ((int count, float top) in new[] { (0, 11F), (25, 9F), (80, 3F) })
+		foreach ((int count, float top) in new[] { (0, 11F), (25, 9F), (80, 4F) })
 		{
 			platformControl.count = count;
 			float[] sizes = Enumerable.Range(0, 60).Select(i => { platform.RandomZise(); return platform.floor.transform.localScale.x; }).ToArray();
 			Assert.All(sizes, s => Assert.InRange(s, 3, top));
-			Assert.True(sizes.Max() >= top - 1);
+			Assert.True(sizes.Max() > top - 1);
 		}
 	}
 
