@@ -222,8 +222,7 @@ public class CharacterControl : MonoBehaviour
 	
 	public virtual void TouchControls()
 	{
-		Touch[] touches = new Touch[Input.touchCount];
-		touches = Input.touches;
+		Touch[] touches = Input.touches;
 		
 		if(Input.touchCount != 0)
 		{
@@ -446,7 +445,7 @@ public class CharacterControl : MonoBehaviour
 		
 	}
 
-	public virtual bool ChekScore(int s1, int s2){return (PlayerPrefs.GetInt("score") >= s1 && PlayerPrefs.GetInt("score") < s2) ? true : false;}
+	public virtual bool ChekScore(int s1, int s2){return PlayerPrefs.GetInt("score") >= s1 && PlayerPrefs.GetInt("score") < s2;}
 
 	public virtual void ChangeColor()
 	{

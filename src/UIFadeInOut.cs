@@ -18,7 +18,7 @@ public class UIFadeInOut : MonoBehaviour
 	// Use this for initialization
 	public virtual void Start () 
 	{
-		if((GUITexture)GetComponent(typeof(GUITexture)) != null)
+		if(GetComponent(typeof(GUITexture)) != null)
 			fader = (GUITexture)GetComponent(typeof(GUITexture));
 		
 		// Fading in starts transparent; alpha then rises to 0.5 at 0.1 per second, taking about 5
