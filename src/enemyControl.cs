@@ -45,8 +45,8 @@ public class enemyControl : MonoBehaviour {
 		if (timeOn == 0)
 		{   if (invisibleMode && !motionMode)
             {
-                enemyPartc.particleSystem.Stop();
-                enemyPartc.particleSystem.Clear();
+                enemyPartc.Stop();
+                enemyPartc.Clear();
             }
 			
 			
@@ -79,8 +79,8 @@ public class enemyControl : MonoBehaviour {
             {
                 // Clear also removes particles already emitted, so the enemy vanishes at once
                 // instead of fading.
-                enemyPartc.particleSystem.Stop();
-                enemyPartc.particleSystem.Clear();
+                enemyPartc.Stop();
+                enemyPartc.Clear();
             }
 
 
@@ -108,7 +108,7 @@ public class enemyControl : MonoBehaviour {
         else
         {
             if (invisibleMode && !motionMode)
-            { enemyPartc.particleSystem.Play(); }
+            { enemyPartc.Play(); }
 
 
 			if (motionMode && !invisibleMode)
